@@ -54,6 +54,14 @@ namespace Sysato.Module.LayoutView.WebConsole.Tests
                 .AsNoTracking().OrderBy(x => x.Id).ToArray();
         }
 
+        /// <summary>
+        /// The stored rows of T, in Id order, are the expected ones as projected by fields.
+        /// </summary>
+        protected void AssertStored<T>(Func<T, object> fields, params object[] expected) where T : LayoutViewAggregateRoot
+        {
+            Assert.Equal(expected, Stored<T>().Select(fields));
+        }
+
         public void Dispose()
         {
             _factory.Dispose();
