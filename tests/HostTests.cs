@@ -37,9 +37,9 @@ namespace Sysato.Module.LayoutView.WebConsole.Tests
             return client;
         }
 
-        protected async Task<HttpResponseMessage> Post(string url, object body = null, string permissions = AllPermissions)
+        protected Task<HttpResponseMessage> Post(string url, object body = null, string permissions = AllPermissions)
         {
-            return await Client(permissions).PostAsJsonAsync(url, body);
+            return Client(permissions).PostAsJsonAsync(url, body);
         }
 
         protected async Task PostOk(string url, object body = null)
