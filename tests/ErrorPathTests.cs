@@ -1,6 +1,7 @@
 using System.Net;
+using System.Net.Http;
 using System.Net.Http.Json;
-using System.Text.Json;
+using System.Text;
 using System.Threading.Tasks;
 using Sysato.Module.LayoutView.Domain;
 using Microsoft.AspNetCore.Mvc;
@@ -24,7 +25,7 @@ namespace Sysato.Module.LayoutView.WebConsole.Tests
         [InlineData("/UiPageWidget/Create/1", "{\"widgetName\":\"text\",\"area\":\"top\"}", "SortIndex", "请输入排序")]
         public async Task A_form_missing_a_required_field_is_rejected_naming_it(string url, string body, string field, string message)
         {
-            var response = await Client().PostAsync(url, JsonContent.Create(JsonDocument.Parse(body).RootElement));
+            var response = await Client().PostAsync(url, new StringContent(body, Encoding.UTF8, "application/json"));
 
             Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
             Assert.Equal(new[] { message }, (await response.Content.ReadFromJsonAsync<ValidationProblemDetails>()).Errors[field]);

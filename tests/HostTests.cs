@@ -7,7 +7,6 @@ using System.Net.Http.Json;
 using System.Threading.Tasks;
 using Sysato.Module.LayoutView.Domain;
 using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
@@ -50,8 +49,8 @@ namespace Sysato.Module.LayoutView.WebConsole.Tests
         protected T[] Stored<T>() where T : LayoutViewAggregateRoot
         {
             using var scope = _factory.Services.CreateScope();
-            return scope.ServiceProvider.GetRequiredService<LayoutViewDbContext>().Set<T>()
-                .AsNoTracking().OrderBy(x => x.Id).ToArray();
+            return scope.ServiceProvider.GetRequiredService<ILayoutViewSearchDb>().GetQuery<T>()
+                .OrderBy(x => x.Id).ToArray();
         }
 
         /// <summary>
